@@ -49,7 +49,7 @@ namespace syronor
                 Process.Start(localPath);
 
                 // Închide aplicația curentă
-                Application.Exit();
+                Environment.Exit(0);
             }
             catch (Exception ex)
             {
