@@ -30,7 +30,6 @@ namespace syronor
 
         private void CheckForUpdates()
         {
-            // Compare with the version you provided
             if (UpdateChecker.IsUpdateAvailable("1.1"))
             {
                 MessageBox.Show("Este disponibilă o actualizare. Se va descărca și instala automat.", "Actualizare disponibilă", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -18,7 +18,7 @@ namespace syronor
                 using (WebClient client = new WebClient())
                 {
                     string latestVersion = client.DownloadString(VersionUrl);
-                    return latestVersion.Trim() != currentVersion; // Compare with the provided version
+                    return latestVersion.Trim() != currentVersion;
                 }
             }
             catch (Exception ex)
